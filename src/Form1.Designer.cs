@@ -702,6 +702,6 @@ namespace RALNEZA
         private System.Windows.Forms.GroupBox groupBox5;
         public System.Windows.Forms.RichTextBox richTextBox1;
         public System.Windows.Forms.Button button7;
-        private System.Windows.Forms.SaveFileDialog saveFileDialog1;
+        public System.Windows.Forms.SaveFileDialog saveFileDialog1;
     }
 }
