@@ -31,9 +31,7 @@ namespace RALNEZA.Tests
             while (!Directory.Exists(Path.Combine(stubs, "stubs"))) stubs = Path.GetDirectoryName(stubs);
             stubs = Path.Combine(stubs, "stubs");
 
-            File.Delete(Port);
-            socat = Process.Start(new ProcessStartInfo("socat", "pty,raw,echo=0,link=" + Port + " pty,raw,echo=0,link=" + PanelEnd) { UseShellExecute = false });
-            Until(() => File.Exists(Port) && File.Exists(PanelEnd));
+            socat = Pair(PanelEnd);
 
             panel = Process.Start(new ProcessStartInfo("mono", Path.Combine(stubs, "JALRALOR752Stub/bin/Debug/net48/JALRALOR752Stub.exe") + " " + PanelEnd + " " + address)
             {
@@ -56,9 +54,27 @@ namespace RALNEZA.Tests
 
             if (connect)
             {
-                Ui(() => { Form.comboBox1.SelectedItem = Port; Form.textBox1.Text = address; Form.button1.PerformClick(); });
-                Until(() => Ui(() => Form.button1.Text == "Закрыть порт" && Form.button3.Enabled));
+                try
+                {
+                    Ui(() => { Form.comboBox1.SelectedItem = Port; Form.textBox1.Text = address; Form.button1.PerformClick(); });
+                    Until(() => Ui(() => Form.button1.Text == "Закрыть порт" && Form.button3.Enabled));
+                }
+                catch
+                {
+                    Dispose();
+                    throw;
+                }
             }
+        }
+
+        /// <summary>Starts socat with a null-modem pair of ptys: the program's end at Port, the panel's at the path given.</summary>
+        public static Process Pair(string panelEnd)
+        {
+            File.Delete(Port);
+            File.Delete(panelEnd);
+            Process socat = Process.Start(new ProcessStartInfo("socat", "pty,raw,echo=0,link=" + Port + " pty,raw,echo=0,link=" + panelEnd) { UseShellExecute = false });
+            Until(() => File.Exists(Port) && File.Exists(panelEnd));
+            return socat;
         }
 
         /// <summary>Waits for a condition, failing after the time given.</summary>

@@ -31,10 +31,9 @@ namespace RALNEZA.Tests
             Assert.Equal(ModbusClass.TIMEOUT, ModbusClass.DataSendPortWithoutLog(request, out response));
 
             string end = "/tmp/jalralor752-raw";
-            Process socat = Process.Start(new ProcessStartInfo("socat", "pty,raw,echo=0,link=" + Bench.Port + " pty,raw,echo=0,link=" + end) { UseShellExecute = false });
+            Process socat = Bench.Pair(end);
             try
             {
-                Bench.Until(() => File.Exists(Bench.Port) && File.Exists(end));
                 Assert.True(ModbusClass.OpenPort(Bench.Port, 9600));
                 using (FileStream device = new FileStream(end, FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite, 1))
                 {
