@@ -88,9 +88,15 @@ namespace RALNEZA.Tests
             }
         }
 
-        public T Ui<T>(Func<T> f) { return (T)Form.Invoke(f); }
+        /// <summary>Runs on the window's UI thread, failing when the window does not answer.</summary>
+        public T Ui<T>(Func<T> f)
+        {
+            IAsyncResult result = Form.BeginInvoke(f);
+            Assert.True(result.AsyncWaitHandle.WaitOne(20000), "the window does not answer");
+            return (T)Form.EndInvoke(result);
+        }
 
-        public void Ui(Action a) { Form.Invoke(a); }
+        public void Ui(Action a) { Ui(() => { a(); return 0; }); }
 
         /// <summary>Presses a key of the panel's keyboard.</summary>
         public void Key(string name) { panel.StandardInput.WriteLine(name); }
@@ -118,9 +124,13 @@ namespace RALNEZA.Tests
         public string CloseMessageBox()
         {
             Form box = Window("MessageBoxForm");
-            string text = (string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box);
             Ui(() => box.Close());
-            return text;
+            return MessageText(box);
+        }
+
+        static string MessageText(Form box)
+        {
+            return (string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box);
         }
 
         /// <summary>Raises a control's event as a user's key or click would (Enter in a text box, a check box's click...).</summary>
@@ -131,18 +141,28 @@ namespace RALNEZA.Tests
 
         public void Enter(Control control) { Raise(control, "OnKeyDown", new KeyEventArgs(Keys.Enter)); }
 
+        /// <summary>Closes the window as a user would, then the stand-in; fails on a message box left on closing.</summary>
         public void Dispose()
         {
             if (!Form.IsDisposed)
             {
                 Form.BeginInvoke(new Action(() => Form.Close()));
             }
-            ui.Join(15000);
+            string boxes = "";
+            for (int i = 0; i < 30 && !ui.Join(500); i++)
+            {
+                foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToArray())
+                {
+                    boxes += MessageText(box) + "; ";
+                    box.BeginInvoke(new Action(() => box.Close()));
+                }
+            }
             Main.ThreadExit.Reset();
             panel.Kill();
             socat.Kill();
             panel.WaitForExit();
             socat.WaitForExit();
+            Assert.True(boxes == "", "message boxes on closing: " + boxes);
         }
     }
 }

@@ -547,10 +547,21 @@ namespace RALNEZA
             threadSaveLog.Start(new Main.SaveLogStruct() { Data = richTextBox1.Lines, FilePath = saveFileDialog1.FileName });
         }
 
-        //закрытие программы
+        //закрытие программы: потоки завершаются, пока окно обрабатывает их вызовы
         private void Form1_FormClosing(object sender, FormClosingEventArgs e)
         {
-            Main.StopAllThread(true);
+            Thread threadStopAll = new Thread(Main.StopAllThread)
+            {
+                Name = "StopAllThread",
+                IsBackground = true
+            };
+
+            threadStopAll.Start(true);
+
+            while (!threadStopAll.Join(10))
+            {
+                Application.DoEvents();
+            }
         }
 
         #endregion
