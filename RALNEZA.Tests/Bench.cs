@@ -22,7 +22,7 @@ namespace RALNEZA.Tests
 
         readonly Process socat, panel;
         readonly List<string> output = new List<string>();
-        readonly Thread ui;
+        static readonly SynchronizationContext ui = UiThread();
         public Form1 Form;
 
         public Bench(string address = "1", bool connect = true)
@@ -43,14 +43,7 @@ namespace RALNEZA.Tests
             panel.BeginOutputReadLine();
             Until(() => Panel.Length > 0, 20000);
 
-            ui = new Thread(() =>
-            {
-                Form = new Form1();
-                Application.Run(Form);
-            });
-            ui.SetApartmentState(ApartmentState.STA);
-            ui.Start();
-            Until(() => Form != null && Form.IsHandleCreated && Form.Visible);
+            ui.Send(_ => { Form = new Form1(); Form.Show(); }, null);
 
             if (connect)
             {
@@ -65,6 +58,24 @@ namespace RALNEZA.Tests
                     throw;
                 }
             }
+        }
+
+        /// <summary>One UI thread for every window of the tests, as Mono's Windows Forms wants it.</summary>
+        static SynchronizationContext UiThread()
+        {
+            SynchronizationContext context = null;
+            ManualResetEvent ready = new ManualResetEvent(false);
+            Thread thread = new Thread(() =>
+            {
+                context = new WindowsFormsSynchronizationContext();
+                SynchronizationContext.SetSynchronizationContext(context);
+                ready.Set();
+                Application.Run();
+            }) { IsBackground = true };
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+            ready.WaitOne();
+            return context;
         }
 
         /// <summary>Starts socat with a null-modem pair of ptys: the program's end at Port, the panel's at the path given.</summary>
@@ -149,8 +160,9 @@ namespace RALNEZA.Tests
                 Form.BeginInvoke(new Action(() => Form.Close()));
             }
             string boxes = "";
-            for (int i = 0; i < 30 && !ui.Join(500); i++)
+            for (int i = 0; i < 150 && !Form.IsDisposed; i++)
             {
+                Thread.Sleep(100);
                 foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToArray())
                 {
                     boxes += MessageText(box) + "; ";
