@@ -151,13 +151,15 @@ namespace RALNEZA
         {
             int result = DataSendPort(request, out response);
 
-            if (request != null)
+            //при закрытом порте обмена не было
+            if (result != TIMEOUT && result != ERRORBUFFERNULL)
             {
                 Form1.SelfRefForm1.OutInLog(" Запрос: " + BitConverter.ToString(request).Replace('-', ' '));
-            }
-            if (response != null && response.Length > 0)
-            {
-                Form1.SelfRefForm1.OutInLog(" Ответ: " + BitConverter.ToString(response).Replace('-', ' '));
+
+                if (response.Length > 0)
+                {
+                    Form1.SelfRefForm1.OutInLog(" Ответ: " + BitConverter.ToString(response).Replace('-', ' '));
+                }
             }
 
             return result;
