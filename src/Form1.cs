@@ -311,7 +311,7 @@ namespace RALNEZA
                 return true;
             }
 
-            MessageBox.Show(this, "Адрес устройства должен быть числом от 1 до 255", "Внимание", MessageBoxButtons.OK);
+            MessageBoxFunc("Адрес устройства должен быть числом от 1 до 255", "Внимание", MessageBoxButtons.OK);
             return false;
         }
 
@@ -336,7 +336,7 @@ namespace RALNEZA
             byte address;
             if (comboBox1.SelectedItem == null)
             {
-                MessageBox.Show(this, "Выберите COM-порт", "Внимание", MessageBoxButtons.OK);
+                MessageBoxFunc("Выберите COM-порт", "Внимание", MessageBoxButtons.OK);
                 return;
             }
             if (!AddressParse(textBox1.Text, out address))
@@ -443,7 +443,7 @@ namespace RALNEZA
             if (!byte.TryParse(textBox9.Text, out position) || !byte.TryParse(textBox10.Text, out count)
                 || !byte.TryParse(textBox11.Text, NumberStyles.HexNumber, CultureInfo.InvariantCulture, out parametr))
             {
-                MessageBox.Show(this, "Некорректные позиция, количество символов или параметр вывода", "Внимание", MessageBoxButtons.OK);
+                MessageBoxFunc("Некорректные позиция, количество символов или параметр вывода", "Внимание", MessageBoxButtons.OK);
                 return;
             }
 
