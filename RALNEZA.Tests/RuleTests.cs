@@ -1,6 +1,7 @@
 using System.Diagnostics;
 using System.IO;
 using System.Threading;
+using System.Threading.Tasks;
 using Xunit;
 
 namespace RALNEZA.Tests
@@ -21,7 +22,7 @@ namespace RALNEZA.Tests
         }
 
         [Fact]
-        public void ExchangeReturnCodes()
+        public async Task ExchangeReturnCodes()
         {
             byte[] request = ModbusClass.READ_HOLDING_REGISTERS(1, 24, 1);
             byte[] reply = { 0x01, 0x03, 0x02, 0x08, 0x00, 0xBF, 0x84 };
@@ -39,6 +40,7 @@ namespace RALNEZA.Tests
                 {
                     Assert.Equal(ModbusClass.ERRORBUFFERNULL, ModbusClass.DataSendPortWithoutLog(null, out response));
                     Assert.Equal(ModbusClass.NORESPONSE, ModbusClass.DataSendPortWithoutLog(request, out response));
+                    Assert.Equal(8, device.Read(new byte[8], 0, 8));
 
                     //the reply comes in two parts with a short pause: gathered whole, CRC included
                     Thread answer = new Thread(() =>
@@ -58,12 +60,19 @@ namespace RALNEZA.Tests
                     answer.Start();
                     Assert.Equal(ModbusClass.ERRORCRC, ModbusClass.DataSendPortWithoutLog(request, out response));
                     answer.Join();
+
+                    //the line goes away in the middle of a reply (the device unplugged): the exchange still ends
+                    answer = new Thread(() => { device.Read(new byte[8], 0, 8); device.Write(reply, 0, 3); device.Flush(); socat.Kill(); });
+                    answer.Start();
+                    Task<int> exchange = Task.Run(() => ModbusClass.DataSendPortWithoutLog(request, out _));
+                    Assert.Same(exchange, await Task.WhenAny(exchange, Task.Delay(3000)));
+                    Assert.Equal(ModbusClass.ERRORCRC, await exchange);
                 }
             }
             finally
             {
-                ModbusClass.СlosePort();
-                socat.Kill();
+                await Task.WhenAny(Task.Run(() => ModbusClass.СlosePort()), Task.Delay(1000));
+                if (!socat.HasExited) socat.Kill();
                 socat.WaitForExit();
             }
         }

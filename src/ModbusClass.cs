@@ -204,15 +204,17 @@ namespace RALNEZA
 
                 byte[] buffer = new byte[256];
                 int count = 0;
+                int received;
                 try
                 {
                     serialPort.ReadTimeout = RESPONSE_TIMEOUT;
                     count = serialPort.Read(buffer, 0, buffer.Length);
 
+                    //до паузы в линии; 0 - устройство отключено
                     serialPort.ReadTimeout = SILENCE_TIMEOUT;
-                    while (count < buffer.Length)
+                    while (count > 0 && count < buffer.Length && (received = serialPort.Read(buffer, count, buffer.Length - count)) > 0)
                     {
-                        count += serialPort.Read(buffer, count, buffer.Length - count);
+                        count += received;
                     }
                 }
                 catch (TimeoutException)
