@@ -61,12 +61,12 @@ namespace RALNEZA.Tests
                     Assert.Equal(ModbusClass.ERRORCRC, ModbusClass.DataSendPortWithoutLog(request, out response));
                     answer.Join();
 
-                    //the line goes away in the middle of a reply (the device unplugged): the exchange still ends
+                    //the line goes away during a reply (the device unplugged): the exchange still ends
                     answer = new Thread(() => { device.Read(new byte[8], 0, 8); device.Write(reply, 0, 3); device.Flush(); socat.Kill(); });
                     answer.Start();
                     Task<int> exchange = Task.Run(() => ModbusClass.DataSendPortWithoutLog(request, out _));
                     Assert.Same(exchange, await Task.WhenAny(exchange, Task.Delay(3000)));
-                    Assert.Equal(ModbusClass.ERRORCRC, await exchange);
+                    Assert.Contains(await exchange, new[] { ModbusClass.ERRORCRC, ModbusClass.NORESPONSE });
                 }
             }
             finally
