@@ -149,7 +149,7 @@ namespace RALNEZA
         /// </summary>
         public static int DataSendPortWithLog(byte[] request, out byte[] response)
         {
-            int result = DataSendPort(request, out response);
+            int result = DataSendPortWithoutLog(request, out response);
 
             //при закрытом порте обмена не было
             if (result != TIMEOUT && result != ERRORBUFFERNULL)
@@ -166,17 +166,9 @@ namespace RALNEZA
         }
 
         /// <summary>
-        /// Отправка запроса и прием ответа без записи в лог
+        /// Отправка запроса и прием ответа без записи в лог: ответ собирается до паузы в линии или до таймаута ответа
         /// </summary>
         public static int DataSendPortWithoutLog(byte[] request, out byte[] response)
-        {
-            return DataSendPort(request, out response);
-        }
-
-        /// <summary>
-        /// Отправка запроса и прием ответа: ответ собирается до паузы в линии или до таймаута ответа
-        /// </summary>
-        private static int DataSendPort(byte[] request, out byte[] response)
         {
             response = new byte[0];
 
