@@ -174,6 +174,8 @@ namespace RALNEZA.Tests
             socat.Kill();
             panel.WaitForExit();
             socat.WaitForExit();
+            File.Delete(Port);
+            File.Delete(PanelEnd);
             Assert.True(boxes == "", "message boxes on closing: " + boxes);
         }
     }

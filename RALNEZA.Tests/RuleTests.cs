@@ -74,6 +74,8 @@ namespace RALNEZA.Tests
                 await Task.WhenAny(Task.Run(() => ModbusClass.СlosePort()), Task.Delay(1000));
                 if (!socat.HasExited) socat.Kill();
                 socat.WaitForExit();
+                File.Delete(Bench.Port);
+                File.Delete(end);
             }
         }
 

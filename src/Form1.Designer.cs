@@ -451,7 +451,6 @@ namespace RALNEZA
             this.textBox3.KeyDown += new System.Windows.Forms.KeyEventHandler(this.textBoxLine_KeyDown);
             this.textBox3.Font = new System.Drawing.Font("Courier New", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(204)));
             this.textBox3.Location = new System.Drawing.Point(80, 22);
-            this.textBox3.MaxLength = 20;
             this.textBox3.Name = "textBox3";
             this.textBox3.Size = new System.Drawing.Size(200, 22);
             this.textBox3.TabIndex = 28;
@@ -469,7 +468,6 @@ namespace RALNEZA
             this.textBox4.KeyDown += new System.Windows.Forms.KeyEventHandler(this.textBoxLine_KeyDown);
             this.textBox4.Font = new System.Drawing.Font("Courier New", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(204)));
             this.textBox4.Location = new System.Drawing.Point(80, 49);
-            this.textBox4.MaxLength = 20;
             this.textBox4.Name = "textBox4";
             this.textBox4.Size = new System.Drawing.Size(200, 22);
             this.textBox4.TabIndex = 30;
