@@ -88,6 +88,15 @@ namespace RALNEZA.Tests
             return socat;
         }
 
+        /// <summary>Ends a pair started by Pair and removes its links: a killed socat leaves them behind.</summary>
+        public static void Unpair(Process socat, string panelEnd)
+        {
+            if (!socat.HasExited) socat.Kill();
+            socat.WaitForExit();
+            File.Delete(Port);
+            File.Delete(panelEnd);
+        }
+
         /// <summary>Waits for a condition, failing after the time given.</summary>
         public static void Until(Func<bool> condition, int milliseconds = 10000)
         {
@@ -171,11 +180,8 @@ namespace RALNEZA.Tests
             }
             Main.ThreadExit.Reset();
             panel.Kill();
-            socat.Kill();
             panel.WaitForExit();
-            socat.WaitForExit();
-            File.Delete(Port);
-            File.Delete(PanelEnd);
+            Unpair(socat, PanelEnd);
             Assert.True(boxes == "", "message boxes on closing: " + boxes);
         }
     }

@@ -72,10 +72,7 @@ namespace RALNEZA.Tests
             finally
             {
                 await Task.WhenAny(Task.Run(() => ModbusClass.СlosePort()), Task.Delay(1000));
-                if (!socat.HasExited) socat.Kill();
-                socat.WaitForExit();
-                File.Delete(Bench.Port);
-                File.Delete(end);
+                Bench.Unpair(socat, end);
             }
         }
 
