@@ -37,7 +37,7 @@ namespace RALNEZA.Tests
         }
 
         [Fact]
-        public void ConnectRefusesAnEmptyOrZeroAddress()
+        public void ConnectRefusesAnEmptyOrZeroAddressAndShowsAPortThatWillNotOpenInRed()
         {
             using (Bench b = new Bench(connect: false))
             {
@@ -49,6 +49,15 @@ namespace RALNEZA.Tests
                     Assert.Equal("Открыть порт", b.Ui(() => b.Form.button1.Text));
                     Assert.True(Main.InitDeviceThreadClose.WaitOne(0));
                 }
+
+                //the listed port is gone (the device unplugged after the start)
+                File.Delete(Bench.Port);
+                b.Ui(() => b.Form.textBox1.Text = "1");
+                b.Form.BeginInvoke(new Action(() => b.Form.button1.PerformClick()));
+                Bench.Until(() => b.Ui(() => b.Form.comboBox1.BackColor == b.Form.RedColor));
+                Assert.Equal("Ошибка открытия COM-порта", b.CloseMessageBox());
+                Bench.Until(() => Main.InitDeviceThreadClose.WaitOne(0));
+                Assert.Equal("Открыть порт", b.Ui(() => b.Form.button1.Text));
             }
         }
 

@@ -169,7 +169,7 @@ namespace RALNEZA
             {
                 Control = new Control[] { Form1.SelfRefForm1.comboBox1 },
                 DefaultColor = Form1.SelfRefForm1.WhiteColor,
-                NewColor = Form1.SelfRefForm1.BlueColor,
+                NewColor = Form1.SelfRefForm1.RedColor,
                 TimeSpan = TimeSpan.FromMilliseconds(800),
             };
 
