@@ -28,7 +28,7 @@ namespace RALNEZA.Tests
             byte[] reply = { 0x01, 0x03, 0x02, 0x08, 0x00, 0xBF, 0x84 };
             byte[] response;
 
-            ModbusClass.СlosePort();
+            ModbusClass.ClosePort();
             Assert.Equal(ModbusClass.TIMEOUT, ModbusClass.DataSendPortWithoutLog(request, out response));
 
             string end = "/tmp/jalralor752-raw";
@@ -71,7 +71,7 @@ namespace RALNEZA.Tests
             }
             finally
             {
-                await Task.WhenAny(Task.Run(() => ModbusClass.СlosePort()), Task.Delay(1000));
+                await Task.WhenAny(Task.Run(() => ModbusClass.ClosePort()), Task.Delay(1000));
                 Bench.Unpair(socat, end);
             }
         }

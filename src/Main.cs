@@ -215,7 +215,7 @@ namespace RALNEZA
                 {
                     Form1.SelfRefForm1.MessageBoxFunc("Ошибка считывания данных об устройстве", "Внимание", MessageBoxButtons.OK);
 
-                    if (!ModbusClass.СlosePort())
+                    if (!ModbusClass.ClosePort())
                     {
                         Form1.SelfRefForm1.MessageBoxFunc("Ошибка закрытия COM-порта, перезапустите программу", "Внимание", MessageBoxButtons.OK);
                     }
@@ -240,7 +240,7 @@ namespace RALNEZA
                 {
                     Form1.SelfRefForm1.MessageBoxFunc("Ошибка считывания данных индикатора", "Внимание", MessageBoxButtons.OK);
 
-                    if (!ModbusClass.СlosePort())
+                    if (!ModbusClass.ClosePort())
                     {
                         Form1.SelfRefForm1.MessageBoxFunc("Ошибка закрытия COM-порта, перезапустите программу", "Внимание", MessageBoxButtons.OK);
                     }
@@ -288,7 +288,7 @@ namespace RALNEZA
                 {
                     Form1.SelfRefForm1.MessageBoxFunc("Ошибка считывания информации о состоянии устройства", "Внимание", MessageBoxButtons.OK);
 
-                    if (!ModbusClass.СlosePort())
+                    if (!ModbusClass.ClosePort())
                     {
                         Form1.SelfRefForm1.MessageBoxFunc("Ошибка закрытия COM-порта, перезапустите программу", "Внимание", MessageBoxButtons.OK);
                     }
@@ -380,7 +380,7 @@ namespace RALNEZA
                         //если это событие выхода из этого потока - закрываем порт, переименовываем "Поиск"
                         if (eventInd == 1)
                         {
-                            if (!ModbusClass.СlosePort())
+                            if (!ModbusClass.ClosePort())
                             {
                                 Form1.SelfRefForm1.MessageBoxFunc("Ошибка закрытия COM-порта: " + langPorts[myInd[j]] + ". Перезапустите программу", "Внимание", MessageBoxButtons.OK);
                             }
@@ -412,7 +412,7 @@ namespace RALNEZA
                                 {
                                     Form1.SelfRefForm1.MessageBoxFunc("Ошибка считывания данных индикатора", "Внимание", MessageBoxButtons.OK);
 
-                                    if (!ModbusClass.СlosePort())
+                                    if (!ModbusClass.ClosePort())
                                     {
                                         Form1.SelfRefForm1.MessageBoxFunc("Ошибка закрытия COM-порта: " + langPorts[myInd[j]] + ". Перезапустите программу", "Внимание", MessageBoxButtons.OK);
                                     }
@@ -462,7 +462,7 @@ namespace RALNEZA
                                 {
                                     Form1.SelfRefForm1.MessageBoxFunc("Ошибка считывания информации о состоянии устройства", "Внимание", MessageBoxButtons.OK);
 
-                                    if (!ModbusClass.СlosePort())
+                                    if (!ModbusClass.ClosePort())
                                     {
                                         Form1.SelfRefForm1.MessageBoxFunc("Ошибка закрытия COM-порта: " + langPorts[myInd[j]] + ". Перезапустите программу", "Внимание", MessageBoxButtons.OK);
                                     }
@@ -490,7 +490,7 @@ namespace RALNEZA
                         }
                     }
 
-                    if (!ModbusClass.СlosePort())
+                    if (!ModbusClass.ClosePort())
                     {
                         Form1.SelfRefForm1.MessageBoxFunc("Ошибка закрытия COM-порта: " + langPorts[myInd[j]] + ". Перезапустите программу", "Внимание", MessageBoxButtons.OK);
                     }
@@ -1424,7 +1424,7 @@ namespace RALNEZA
                 Form1.SelfRefForm1.ControlBackColorThreadClose.WaitOne(TimeSpan.FromSeconds(2)) &&
                 SaveLogThreadClose.WaitOne(TimeSpan.FromSeconds(2)))
             {
-                if (!ModbusClass.СlosePort())
+                if (!ModbusClass.ClosePort())
                 {
                     Form1.SelfRefForm1.MessageBoxFunc("Ошибка закрытия COM-порта, перезапустите программу", "Внимание", MessageBoxButtons.OK);
                 }

@@ -73,7 +73,7 @@ namespace RALNEZA
         /// <returns>True: выполнено успешно; 
         ///          False: ошибка
         ///</returns>
-        public static bool СlosePort()
+        public static bool ClosePort()
         {
             lock (portLock)
             {
