@@ -63,7 +63,7 @@ namespace RALNEZA
         public delegate void ControlBackColorDelegate(Control[] controls, Color color);
         public delegate void DisplayControlsEnabledDelegate();
         public delegate void StopAllThreadDelegate();
-        public delegate void Form3Close_Delegate();
+        public delegate void Form3CloseDelegate();
         public delegate void OutInLogDelegate(string text);
         public delegate DialogResult MessageBoxDelegate(string text, string caption, MessageBoxButtons buttons);
 

@@ -266,12 +266,12 @@ namespace RALNEZA
                 resultStrings = DecodingCharRalneza(rezultBytes);
 
                 //записываем информацию из индикатора в окно приложения
-                IAsyncResult asyncControlEnabled2 = Form1.SelfRefForm1.BeginInvoke(new Form1.DisplayOutDelegate(Form1.SelfRefForm1.DisplayOutInterface), new object[] { resultStrings, 2 });
-                asyncControlEnabled2.AsyncWaitHandle.WaitOne(Form1.SelfRefForm1.AsyncTimeSpan);
+                asyncControlEnabled = Form1.SelfRefForm1.BeginInvoke(new Form1.DisplayOutDelegate(Form1.SelfRefForm1.DisplayOutInterface), new object[] { resultStrings, 2 });
+                asyncControlEnabled.AsyncWaitHandle.WaitOne(Form1.SelfRefForm1.AsyncTimeSpan);
 
                 //переименовываем "COM-порт"
-                asyncControlEnabled2 = Form1.SelfRefForm1.BeginInvoke(new Form1.InitDeviceDelegate(Form1.SelfRefForm1.InitDeviceInterface), new object[] { 1 });
-                asyncControlEnabled2.AsyncWaitHandle.WaitOne(Form1.SelfRefForm1.AsyncTimeSpan);
+                asyncControlEnabled = Form1.SelfRefForm1.BeginInvoke(new Form1.InitDeviceDelegate(Form1.SelfRefForm1.InitDeviceInterface), new object[] { 1 });
+                asyncControlEnabled.AsyncWaitHandle.WaitOne(Form1.SelfRefForm1.AsyncTimeSpan);
 
                 //запускаем поток чтения режим клавиатуры
                 Thread threadKeyboardState = new Thread(KeyboardStateThread)
@@ -294,9 +294,9 @@ namespace RALNEZA
                     }
 
                     //переименовываем "COM-порт"
-                    IAsyncResult asyncControlEnabled2 = Form1.SelfRefForm1.BeginInvoke(new Form1.InitDeviceDelegate(Form1.SelfRefForm1.InitDeviceInterface), new object[] { 2 });
+                    asyncControlEnabled = Form1.SelfRefForm1.BeginInvoke(new Form1.InitDeviceDelegate(Form1.SelfRefForm1.InitDeviceInterface), new object[] { 2 });
                     //ждем завершения делегата
-                    asyncControlEnabled2.AsyncWaitHandle.WaitOne(Form1.SelfRefForm1.AsyncTimeSpan);
+                    asyncControlEnabled.AsyncWaitHandle.WaitOne(Form1.SelfRefForm1.AsyncTimeSpan);
                 }
             }
 
@@ -319,48 +319,48 @@ namespace RALNEZA
             asyncControlEnabled.AsyncWaitHandle.WaitOne(Form1.SelfRefForm1.AsyncTimeSpan);
 
             //получаем список доступных COM-портов
-            string[] langPorts;
-            Form1.SelfRefForm1.GetPortName(out langPorts);
+            string[] portNames;
+            Form1.SelfRefForm1.GetPortName(out portNames);
 
-            if (langPorts.Length > 0)
+            if (portNames.Length > 0)
             {
                 //расставляем отклоняемые и ненужные порты в конец списка доступных
-                var myInd = new int[langPorts.Length];
+                var portOrder = new int[portNames.Length];
 
-                for (int i = 0; i < langPorts.Length; i++)
+                for (int i = 0; i < portNames.Length; i++)
                 {
-                    myInd[i] = i;
+                    portOrder[i] = i;
                 }
 
-                for (int i = 0; i < langPorts.Length; i++)
+                for (int i = 0; i < portNames.Length; i++)
                 {
-                    if (langPorts[i] == "COM1" && i != (langPorts.Length - 1))
+                    if (portNames[i] == "COM1" && i != (portNames.Length - 1))
                     {
-                        myInd[i] = langPorts.Length - 1;
-                        myInd[langPorts.Length - 1] = i;
+                        portOrder[i] = portNames.Length - 1;
+                        portOrder[portNames.Length - 1] = i;
                         continue;
                     }
                 }
 
-                asyncControlEnabled = Form1.SelfRefForm1.BeginInvoke(new Form1.ComboBoxItemsDelegate(Form1.SelfRefForm1.ComboBoxItemsInterface), new object[] { Form1.SelfRefForm1.comboBox1, langPorts });
+                asyncControlEnabled = Form1.SelfRefForm1.BeginInvoke(new Form1.ComboBoxItemsDelegate(Form1.SelfRefForm1.ComboBoxItemsInterface), new object[] { Form1.SelfRefForm1.comboBox1, portNames });
                 asyncControlEnabled.AsyncWaitHandle.WaitOne(Form1.SelfRefForm1.AsyncTimeSpan);
 
                 //приводим структуру к типу структуры
                 int baudRate = (int)obj;
 
                 //перебираем все доступные COM-порты
-                for (int j = 0; j < langPorts.Length; j++)
+                for (int j = 0; j < portNames.Length; j++)
                 {
                     //открываем порт
-                    if (!ModbusClass.OpenPort(langPorts[myInd[j]], baudRate))
+                    if (!ModbusClass.OpenPort(portNames[portOrder[j]], baudRate))
                     {
-                        Form1.SelfRefForm1.MessageBoxFunc("Ошибка открытия COM-порта: " + langPorts[myInd[j]], "Внимание", MessageBoxButtons.OK);
+                        Form1.SelfRefForm1.MessageBoxFunc("Ошибка открытия COM-порта: " + portNames[portOrder[j]], "Внимание", MessageBoxButtons.OK);
 
                         continue;
                     }
 
                     //переключаемся на следующий доступный порт
-                    asyncControlEnabled = Form1.SelfRefForm1.BeginInvoke(new Form1.ComboBoxSelectIndexDelegate(Form1.SelfRefForm1.ComboBoxSelectIndexInterface), new object[] { Form1.SelfRefForm1.comboBox1, myInd[j] });
+                    asyncControlEnabled = Form1.SelfRefForm1.BeginInvoke(new Form1.ComboBoxSelectIndexDelegate(Form1.SelfRefForm1.ComboBoxSelectIndexInterface), new object[] { Form1.SelfRefForm1.comboBox1, portOrder[j] });
                     asyncControlEnabled.AsyncWaitHandle.WaitOne(Form1.SelfRefForm1.AsyncTimeSpan);
 
                     //перебираем все возможные адреса устройств
@@ -382,7 +382,7 @@ namespace RALNEZA
                         {
                             if (!ModbusClass.ClosePort())
                             {
-                                Form1.SelfRefForm1.MessageBoxFunc("Ошибка закрытия COM-порта: " + langPorts[myInd[j]] + ". Перезапустите программу", "Внимание", MessageBoxButtons.OK);
+                                Form1.SelfRefForm1.MessageBoxFunc("Ошибка закрытия COM-порта: " + portNames[portOrder[j]] + ". Перезапустите программу", "Внимание", MessageBoxButtons.OK);
                             }
 
                             //переименовываем "COM-порт"
@@ -414,7 +414,7 @@ namespace RALNEZA
 
                                     if (!ModbusClass.ClosePort())
                                     {
-                                        Form1.SelfRefForm1.MessageBoxFunc("Ошибка закрытия COM-порта: " + langPorts[myInd[j]] + ". Перезапустите программу", "Внимание", MessageBoxButtons.OK);
+                                        Form1.SelfRefForm1.MessageBoxFunc("Ошибка закрытия COM-порта: " + portNames[portOrder[j]] + ". Перезапустите программу", "Внимание", MessageBoxButtons.OK);
                                     }
 
                                     //переименовываем "COM-порт"
@@ -435,12 +435,12 @@ namespace RALNEZA
                                 string[] resultStrings = DecodingCharRalneza(rezultBytes);
 
                                 //записываем информацию из индикатора в окно приложения
-                                IAsyncResult asyncControlEnabled2 = Form1.SelfRefForm1.BeginInvoke(new Form1.DisplayOutDelegate(Form1.SelfRefForm1.DisplayOutInterface), new object[] { resultStrings, 2 });
-                                asyncControlEnabled2.AsyncWaitHandle.WaitOne(Form1.SelfRefForm1.AsyncTimeSpan);
+                                asyncControlEnabled = Form1.SelfRefForm1.BeginInvoke(new Form1.DisplayOutDelegate(Form1.SelfRefForm1.DisplayOutInterface), new object[] { resultStrings, 2 });
+                                asyncControlEnabled.AsyncWaitHandle.WaitOne(Form1.SelfRefForm1.AsyncTimeSpan);
 
                                 //переименовываем "Поиск"
-                                asyncControlEnabled2 = Form1.SelfRefForm1.BeginInvoke(new Form1.FindDeviceDelegate(Form1.SelfRefForm1.FindDeviceInterface), new object[] { 1 });
-                                asyncControlEnabled2.AsyncWaitHandle.WaitOne(Form1.SelfRefForm1.AsyncTimeSpan);
+                                asyncControlEnabled = Form1.SelfRefForm1.BeginInvoke(new Form1.FindDeviceDelegate(Form1.SelfRefForm1.FindDeviceInterface), new object[] { 1 });
+                                asyncControlEnabled.AsyncWaitHandle.WaitOne(Form1.SelfRefForm1.AsyncTimeSpan);
 
                                 //запускаем поток чтения режима клавиатуры
                                 Thread threadKeyboardState = new Thread(KeyboardStateThread)
@@ -464,7 +464,7 @@ namespace RALNEZA
 
                                     if (!ModbusClass.ClosePort())
                                     {
-                                        Form1.SelfRefForm1.MessageBoxFunc("Ошибка закрытия COM-порта: " + langPorts[myInd[j]] + ". Перезапустите программу", "Внимание", MessageBoxButtons.OK);
+                                        Form1.SelfRefForm1.MessageBoxFunc("Ошибка закрытия COM-порта: " + portNames[portOrder[j]] + ". Перезапустите программу", "Внимание", MessageBoxButtons.OK);
                                     }
 
                                     //переименовываем "COM-порт"
@@ -492,7 +492,7 @@ namespace RALNEZA
 
                     if (!ModbusClass.ClosePort())
                     {
-                        Form1.SelfRefForm1.MessageBoxFunc("Ошибка закрытия COM-порта: " + langPorts[myInd[j]] + ". Перезапустите программу", "Внимание", MessageBoxButtons.OK);
+                        Form1.SelfRefForm1.MessageBoxFunc("Ошибка закрытия COM-порта: " + portNames[portOrder[j]] + ". Перезапустите программу", "Внимание", MessageBoxButtons.OK);
                     }
                 }
             }
@@ -550,12 +550,12 @@ namespace RALNEZA
                 if (SetBaudRateThreadClose.WaitOne(TimeSpan.Zero) && SetAddressSlThreadClose.WaitOne(TimeSpan.Zero))
                 {
                     //запрашиваем состояние кнопок клавиатуры
-                    byte KeyboardState;
-                    if (JALRALOR752Class.GetStateKeyboard(out KeyboardState))
+                    byte keyboardState;
+                    if (JALRALOR752Class.GetStateKeyboard(out keyboardState))
                     {
                         nAnswer = 0;
 
-                        switch (KeyboardState)
+                        switch (keyboardState)
                         {
                             //кнопка k1
                             case 0x01:
@@ -637,8 +637,8 @@ namespace RALNEZA
                         {
                             if (Form1.SelfRefForm1.parametrFormShowFlag)
                             {
-                                IAsyncResult asyncForm2Parametr = Form1.SelfRefForm1.BeginInvoke(new Form1.Form3Close_Delegate(Form1.SelfRefForm1.Form3CloseInterface), new object[] { });
-                                asyncForm2Parametr.AsyncWaitHandle.WaitOne(Form1.SelfRefForm1.AsyncTimeSpan);
+                                IAsyncResult asyncForm3Close = Form1.SelfRefForm1.BeginInvoke(new Form1.Form3CloseDelegate(Form1.SelfRefForm1.Form3CloseInterface), new object[] { });
+                                asyncForm3Close.AsyncWaitHandle.WaitOne(Form1.SelfRefForm1.AsyncTimeSpan);
 
                                 Form1.SelfRefForm1.parametrFormShowFlag = false;
                             }
@@ -647,13 +647,13 @@ namespace RALNEZA
 
                             KeyboardStateThreadClose.Set();
 
-                            Thread threadButtonStop = new Thread(StopAllThread)
+                            Thread threadStopAll = new Thread(StopAllThread)
                             {
                                 Name = "StopAllThread",
                                 IsBackground = true
                             };
 
-                            threadButtonStop.Start(false);
+                            threadStopAll.Start(false);
 
                             return;
                         }
@@ -1116,8 +1116,8 @@ namespace RALNEZA
                         if (!ThreadExit.WaitOne(TimeSpan.Zero))
                         {
                             //включение кнопки
-                            IAsyncResult asyncControlEnabled3 = Form1.SelfRefForm1.BeginInvoke(new Form1.EnabledInterfaceDelegate(Form1.SelfRefForm1.EnabledInterface), new object[] { parameters.Control, 1 });
-                            asyncControlEnabled3.AsyncWaitHandle.WaitOne(Form1.SelfRefForm1.AsyncTimeSpan);
+                            IAsyncResult asyncControlEnabled = Form1.SelfRefForm1.BeginInvoke(new Form1.EnabledInterfaceDelegate(Form1.SelfRefForm1.EnabledInterface), new object[] { parameters.Control, 1 });
+                            asyncControlEnabled.AsyncWaitHandle.WaitOne(Form1.SelfRefForm1.AsyncTimeSpan);
 
                             controlStruct.NewColor = Form1.SelfRefForm1.RedColor;
                             threadControlBackColor.Start(controlStruct);
@@ -1228,7 +1228,7 @@ namespace RALNEZA
         {
             SetBaudRateThreadClose.Reset();
 
-            byte baudRateSpeedA0 = 0;
+            byte baudRateCode = 0;
 
             int currentBaudRate = ModbusClass.BaudRate;
 
@@ -1254,55 +1254,55 @@ namespace RALNEZA
             {
                 case 2400:
                     {
-                        baudRateSpeedA0 = 0;
+                        baudRateCode = 0;
 
                         break;
                     }
 
                 case 4800:
                     {
-                        baudRateSpeedA0 = 1;
+                        baudRateCode = 1;
 
                         break;
                     }
 
                 case 9600:
                     {
-                        baudRateSpeedA0 = 2;
+                        baudRateCode = 2;
 
                         break;
                     }
 
                 case 19200:
                     {
-                        baudRateSpeedA0 = 3;
+                        baudRateCode = 3;
 
                         break;
                     }
 
                 case 38400:
                     {
-                        baudRateSpeedA0 = 4;
+                        baudRateCode = 4;
 
                         break;
                     }
 
                 case 57600:
                     {
-                        baudRateSpeedA0 = 5;
+                        baudRateCode = 5;
 
                         break;
                     }
 
                 case 115200:
                     {
-                        baudRateSpeedA0 = 6;
+                        baudRateCode = 6;
 
                         break;
                     }
             }
 
-            if (JALRALOR752Class.SetBaudRate(baudRateSpeedA0))
+            if (JALRALOR752Class.SetBaudRate(baudRateCode))
             {
                 ModbusClass.BaudRate = parameters.Value;
 
@@ -1310,12 +1310,12 @@ namespace RALNEZA
                 if (JALRALOR752Class.ReadDeviceInfo(3))
                 {
                     //записываем информацию в выпадающий список
-                    IAsyncResult asyncControlEnabled2 = Form1.SelfRefForm1.BeginInvoke(new Form1.ComboBoxSelectIndexDelegate(Form1.SelfRefForm1.ComboBoxSelectIndexInterface), new object[] { Form1.SelfRefForm1.comboBox2, baudRateSpeedA0 });
-                    asyncControlEnabled2.AsyncWaitHandle.WaitOne(Form1.SelfRefForm1.AsyncTimeSpan);
+                    IAsyncResult asyncControlEnabled = Form1.SelfRefForm1.BeginInvoke(new Form1.ComboBoxSelectIndexDelegate(Form1.SelfRefForm1.ComboBoxSelectIndexInterface), new object[] { Form1.SelfRefForm1.comboBox2, baudRateCode });
+                    asyncControlEnabled.AsyncWaitHandle.WaitOne(Form1.SelfRefForm1.AsyncTimeSpan);
 
                     //включение кнопки
-                    asyncControlEnabled2 = Form1.SelfRefForm1.BeginInvoke(new Form1.EnabledInterfaceDelegate(Form1.SelfRefForm1.EnabledInterface), new object[] { parameters.Control, 1 });
-                    asyncControlEnabled2.AsyncWaitHandle.WaitOne(Form1.SelfRefForm1.AsyncTimeSpan);
+                    asyncControlEnabled = Form1.SelfRefForm1.BeginInvoke(new Form1.EnabledInterfaceDelegate(Form1.SelfRefForm1.EnabledInterface), new object[] { parameters.Control, 1 });
+                    asyncControlEnabled.AsyncWaitHandle.WaitOne(Form1.SelfRefForm1.AsyncTimeSpan);
 
                     controlStruct.NewColor = Form1.SelfRefForm1.BlueColor;
                     threadControlBackColor.Start(controlStruct);
@@ -1365,7 +1365,7 @@ namespace RALNEZA
 
             Thread threadControlBackColor = new Thread(Form1.SelfRefForm1.ControlBackColorThread)
             {
-                Name = "ControlBackColorStruct",
+                Name = "ControlBackColorThread",
                 IsBackground = true
             };
 
