@@ -3,7 +3,6 @@ using System.Globalization;
 using System.Windows.Forms;
 using System.Threading;
 using System.Text;
-using System.Linq;
 using System.IO;
 
 namespace RALNEZA
@@ -147,7 +146,7 @@ namespace RALNEZA
                     }
                 }
 
-                result[j] = new string(buffer.ToArray<char>());
+                result[j] = new string(buffer);
             }
 
             return result;
@@ -209,7 +208,7 @@ namespace RALNEZA
             JALRALOR752Class.addressSl = parameters.AddressSl;
 
             //получаем информацию об устройстве
-            if (!JALRALOR752Class.ReadDeviceInfo(3))
+            if (!JALRALOR752Class.ReadDeviceInfo(JALRALOR752Class.attempt))
             {
                 if (!ThreadExit.WaitOne(TimeSpan.Zero))
                 {
@@ -920,17 +919,15 @@ namespace RALNEZA
         {
             WriteDisplayBuffer1ThreadClose.Reset();
 
-            byte[] Data_byte = new byte[20];
+            byte[] Data_byte;
             char[] Data_char = new char[20];
 
             //приводим структуру к типу структуры
             Main.WriteDisplayBuffer1Struct parameters = (Main.WriteDisplayBuffer1Struct)obj;
 
-            Control[] control = new Control[] { parameters.Control };
-
             Form1.ControlBackColorStruct controlStruct = new Form1.ControlBackColorStruct
             {
-                Control = control,
+                Control = new Control[] { parameters.Control },
                 DefaultColor = Form1.SelfRefForm1.WhiteColor,
                 TimeSpan = TimeSpan.FromMilliseconds(800),
             };
@@ -962,7 +959,7 @@ namespace RALNEZA
                 }
             }
 
-            Data_byte = EncodingCharRalneza(new string(Data_char.ToArray()));
+            Data_byte = EncodingCharRalneza(new string(Data_char));
 
             //записываем информацию из информационного поля
             if (JALRALOR752Class.WriteDisplayBuffer(parameters.StringNumber, Data_byte))
@@ -1034,11 +1031,9 @@ namespace RALNEZA
             //приводим структуру к типу структуры
             Main.WriteDisplayBuffer2Struct parameters = (Main.WriteDisplayBuffer2Struct)obj;
 
-            Control[] control = new Control[] { Form1.SelfRefForm1.textBox8, Form1.SelfRefForm1.textBox11 };
-
             Form1.ControlBackColorStruct controlStruct = new Form1.ControlBackColorStruct()
             {
-                Control = control,
+                Control = new Control[] { Form1.SelfRefForm1.textBox8, Form1.SelfRefForm1.textBox11 },
                 DefaultColor = Form1.SelfRefForm1.WhiteColor,
                 TimeSpan = TimeSpan.FromMilliseconds(800),
             };
@@ -1081,7 +1076,7 @@ namespace RALNEZA
                     Data_char[i] = parameters.Data[i];
                 }
 
-                Data_byte = EncodingCharRalneza(new string(Data_char.ToArray()));
+                Data_byte = EncodingCharRalneza(new string(Data_char));
             }
 
             //записываем информацию из информационного поля
@@ -1167,11 +1162,9 @@ namespace RALNEZA
             //приводим структуру к типу структуры
             Main.ControlAndValueStruct parameters = (Main.ControlAndValueStruct)obj;
 
-            Control[] control = new Control[] { parameters.Control };
-
             Form1.ControlBackColorStruct controlStruct = new Form1.ControlBackColorStruct()
             {
-                Control = control,
+                Control = new Control[] { parameters.Control },
                 DefaultColor = Form1.SelfRefForm1.WhiteColor,
                 TimeSpan = TimeSpan.FromMilliseconds(800),
             };
@@ -1235,12 +1228,10 @@ namespace RALNEZA
             //приводим структуру к типу структуры
             Main.ControlAndValueStruct parameters = (Main.ControlAndValueStruct)obj;
 
-            Control[] control = new Control[] { parameters.Control };
-
             Form1.ControlBackColorStruct controlStruct = new Form1.ControlBackColorStruct()
             {
-                Control = control,
-                DefaultColor = System.Drawing.Color.FromArgb(255, 255, 255),
+                Control = new Control[] { parameters.Control },
+                DefaultColor = Form1.SelfRefForm1.WhiteColor,
                 TimeSpan = TimeSpan.FromMilliseconds(800),
             };
 
@@ -1307,7 +1298,7 @@ namespace RALNEZA
                 ModbusClass.BaudRate = parameters.Value;
 
                 //получаем информацию об устройстве
-                if (JALRALOR752Class.ReadDeviceInfo(3))
+                if (JALRALOR752Class.ReadDeviceInfo(JALRALOR752Class.attempt))
                 {
                     //записываем информацию в выпадающий список
                     IAsyncResult asyncControlEnabled = Form1.SelfRefForm1.BeginInvoke(new Form1.ComboBoxSelectIndexDelegate(Form1.SelfRefForm1.ComboBoxSelectIndexInterface), new object[] { Form1.SelfRefForm1.comboBox2, baudRateCode });
@@ -1354,12 +1345,10 @@ namespace RALNEZA
             //приводим структуру к типу структуры
             Main.ControlAndValueStruct parameters = (Main.ControlAndValueStruct)obj;
 
-            Control[] control = new Control[] { parameters.Control };
-
             Form1.ControlBackColorStruct controlStruct = new Form1.ControlBackColorStruct()
             {
-                Control = control,
-                DefaultColor = System.Drawing.Color.FromArgb(255, 255, 255),
+                Control = new Control[] { parameters.Control },
+                DefaultColor = Form1.SelfRefForm1.WhiteColor,
                 TimeSpan = TimeSpan.FromMilliseconds(800),
             };
 
@@ -1465,7 +1454,7 @@ namespace RALNEZA
             try
             {
                 FileStream fs = new FileStream(parameters.FilePath, FileMode.Create, FileAccess.Write);
-                StreamWriter sw = new StreamWriter(fs, System.Text.Encoding.UTF8);
+                StreamWriter sw = new StreamWriter(fs, Encoding.UTF8);
 
                 for (int i = 0, n = parameters.Data.Length; i < n; i++)
                 {
