@@ -1,4 +1,3 @@
-using System.IO.Ports;
 using System.Globalization;
 
 namespace RALNEZA
@@ -193,47 +192,47 @@ namespace RALNEZA
                             {
                                 if ((responseBuffer[4] & 0x80) == 0x80)
                                 {
-                                    stateDeviceStruct.Demo = (byte)(1);
+                                    stateDeviceStruct.Demo = 1;
                                 }
                                 else
                                 {
-                                    stateDeviceStruct.Demo = (byte)(0);
+                                    stateDeviceStruct.Demo = 0;
                                 }
 
                                 if ((responseBuffer[3] & 0x08) == 0x08)
                                 {
-                                    stateDeviceStruct.Display = (byte)(1);
+                                    stateDeviceStruct.Display = 1;
                                 }
                                 else
                                 {
-                                    stateDeviceStruct.Display = (byte)(0);
+                                    stateDeviceStruct.Display = 0;
                                 }
 
                                 if ((responseBuffer[3] & 0x04) == 0x04)
                                 {
-                                    stateDeviceStruct.Led = (byte)(1);
+                                    stateDeviceStruct.Led = 1;
                                 }
                                 else
                                 {
-                                    stateDeviceStruct.Led = (byte)(0);
+                                    stateDeviceStruct.Led = 0;
                                 }
 
                                 if ((responseBuffer[3] & 0x02) == 0x02)
                                 {
-                                    stateDeviceStruct.MarkerInsert = (byte)(1);
+                                    stateDeviceStruct.MarkerInsert = 1;
                                 }
                                 else
                                 {
-                                    stateDeviceStruct.MarkerInsert = (byte)(0);
+                                    stateDeviceStruct.MarkerInsert = 0;
                                 }
 
                                 if ((responseBuffer[3] & 0x01) == 0x01)
                                 {
-                                    stateDeviceStruct.MarkerUnderline = (byte)(1);
+                                    stateDeviceStruct.MarkerUnderline = 1;
                                 }
                                 else
                                 {
-                                    stateDeviceStruct.MarkerUnderline = (byte)(0);
+                                    stateDeviceStruct.MarkerUnderline = 0;
                                 }
 
                                 Form1.SelfRefForm1.OutInLog(" Определение состояния устройства: успешное выполнение операции");
@@ -446,11 +445,11 @@ namespace RALNEZA
         {
             #region BuildPacket
 
-            byte DO_TO_CODE_STARTING_ADDRESS = 23;
+            byte SET_PARAMETR_STARTING_ADDRESS = 23;
 
             byte[] responseBuffer;
             byte[] dataToCode = new byte[] { 0x00, code };
-            byte[] requestBuffer = ModbusClass.FORCE_SINGLE_REGISTER(JALRALOR752Class.addressSl, DO_TO_CODE_STARTING_ADDRESS, dataToCode);
+            byte[] requestBuffer = ModbusClass.FORCE_SINGLE_REGISTER(JALRALOR752Class.addressSl, SET_PARAMETR_STARTING_ADDRESS, dataToCode);
             #endregion
 
             for (int i = 0; i < attempt; i++)
@@ -490,34 +489,34 @@ namespace RALNEZA
                                     switch(code)
                                     {
                                         case 0x02:
-                                            stateDeviceStruct.Display = (byte)1;
+                                            stateDeviceStruct.Display = 1;
                                             break;
                                         case 0x03:
-                                            stateDeviceStruct.Display = (byte)0;
+                                            stateDeviceStruct.Display = 0;
                                             break;
                                         case 0x06:
-                                            stateDeviceStruct.Demo = (byte)1;
+                                            stateDeviceStruct.Demo = 1;
                                             break;
                                         case 0x07:
-                                            stateDeviceStruct.Demo = (byte)0;
+                                            stateDeviceStruct.Demo = 0;
                                             break;
                                         case 0x08:
-                                            stateDeviceStruct.Led = (byte)0;
+                                            stateDeviceStruct.Led = 0;
                                             break;
                                         case 0x09:
-                                            stateDeviceStruct.Led = (byte)1;
+                                            stateDeviceStruct.Led = 1;
                                             break;
                                         case 0x10:
-                                            stateDeviceStruct.MarkerInsert = (byte)0;
+                                            stateDeviceStruct.MarkerInsert = 0;
                                             break;
                                         case 0x11:
-                                            stateDeviceStruct.MarkerInsert = (byte)1;
+                                            stateDeviceStruct.MarkerInsert = 1;
                                             break;
                                         case 0x12:
-                                            stateDeviceStruct.MarkerUnderline = (byte)0;
+                                            stateDeviceStruct.MarkerUnderline = 0;
                                             break;
                                         case 0x13:
-                                            stateDeviceStruct.MarkerUnderline = (byte)1;
+                                            stateDeviceStruct.MarkerUnderline = 1;
                                             break;
                                     }
 
@@ -670,11 +669,11 @@ namespace RALNEZA
         {
             #region BuildPacket
 
-            byte SET_ADDRESS_ICR_STARTING_ADDRESS = 21;
+            byte SET_ADDRESS_SL_STARTING_ADDRESS = 21;
 
             byte[] responseBuffer;
             byte[] dataToCode = new byte[] { 0x00, newAddressSl };
-            byte[] requestBuffer = ModbusClass.FORCE_SINGLE_REGISTER(JALRALOR752Class.addressSl, SET_ADDRESS_ICR_STARTING_ADDRESS, dataToCode);
+            byte[] requestBuffer = ModbusClass.FORCE_SINGLE_REGISTER(JALRALOR752Class.addressSl, SET_ADDRESS_SL_STARTING_ADDRESS, dataToCode);
             #endregion
 
             for (int i = 0; i < attempt; i++)
@@ -882,7 +881,7 @@ namespace RALNEZA
                 {
                     byteData[4 + i] = text[i];
                 }
-                byteData[byteData.Length - 1] = (byte)0x20;
+                byteData[byteData.Length - 1] = 0x20;
                 for (int i = 4; i < byteData.Length; i += 2)
                 {
                     byte tmp = byteData[i];
